@@ -136,6 +136,7 @@ public static class Scenes
 		game.popupMessageOk.labelMessage = Label("Message", game.popupMessageOk.gameObject);
 		PopupMessageButton ok = Add<PopupMessageButton>("bt_PopupOk", game.popupMessageOk.gameObject);
 		ok.gameObject.AddComponent<BoxCollider2D>();
+		ok.transform.localPosition = new Vector3(0, -3, -1);
 		ok.type = ManagerInput.ButtonType.PopupMessage_Ok;
 		ok.scriptPopup = game.popupMessageOk;
 		Add<PopupMessageOKButton>("bt_NguiOk", game.popupMessageOk.gameObject).objectToScale = ok.gameObject;
