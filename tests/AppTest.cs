@@ -10,6 +10,7 @@ public abstract class AppTest
 {
 	protected AppTest(string serverUrl = "http://127.0.0.1:9")
 	{
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Host.Reset();
 		PlayerPrefs.DeleteAll();
 		Analytics.screens.Clear();

@@ -198,6 +198,7 @@ public static class Scenes
 			button.UnitNumber = i + 1;
 			button.configFuelConsumption = c;
 			tank.AddComponent<BoxCollider2D>();
+			tank.transform.localPosition = new Vector3(i - 3, -3, 0);
 			return tank.AddComponent<SpriteRenderer>();
 		}).ToArray();
 		c.textConsumptionActual = Text("Consumption", c.screenResultRefuel).gameObject.AddComponent<ConfigText>();
