@@ -9,6 +9,7 @@ public abstract class GameTest : AppTest
 
 	protected static void StartLevel(int level)
 	{
+		Random.seed = 3;
 		PlayerPrefs.SetInt("level", level);
 		ManagerScene.Instance.ChangeScene(ManagerScene.SceneType.Game);
 		Host.Frame();
@@ -59,6 +60,12 @@ public class GameTests : GameTest
 		Transform rider = GameObject.Find("Personagem").transform, moto = GameObject.Find("Moto").transform;
 		Seconds(0.5f);
 		Assert.Equal(7f, rider.localPosition.x, 0);
+		Assert.Equal(40f, GameObject.Find("Background").transform.position.x);
+		Assert.Equal(7, Find<SpriteRenderer>("Skate").sortingOrder);
+		Transform obstacles = GameObject.Find("Obstaculos").transform;
+		Assert.Equal(-1.8f, obstacles.localPosition.y);
+		Assert.False(obstacles.FindChild("obstaculo").gameObject.activeSelf);
+		Assert.Equal(2, obstacles.childCount);
 
 		Host.KeyDown(KeyCode.W);
 		Seconds(0.3f);

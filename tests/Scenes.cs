@@ -73,6 +73,15 @@ public static class Scenes
 		foreach (GameObject alert in Many("Skate", 3, level).Select((g, i) => { g.name = "Skate" + (i + 1); return g; }))
 			alert.AddComponent<Animation>();
 		Go("Background", level).AddComponent<Background>().intervalo = 40;
+		Add<SpriteRenderer>("Skate", level).gameObject.AddComponent<Skate>();
+		GameObject spawner = Go("Obstaculos", level, 20, -1.5f);
+		Go("obstaculo", spawner);
+		spawner.AddComponent<ObstaculoRandom>().obstaculos = Many("Cone", 5).Select(cone =>
+		{
+			GameObject prefab = Host.NewPrefab(cone.name);
+			cone.transform.parent = prefab.transform;
+			return prefab;
+		}).ToArray();
 
 		GameObject playerCamera = Go("PlayerCamera");
 		Follow follow = playerCamera.AddComponent<Follow>();
