@@ -19,7 +19,6 @@ public class UILabel : UIWidget
 
 public class UI2DSprite : UIWidget
 {
-	public Sprite sprite2D;
 }
 
 /// <summary>Moves its object's local position from where it was to a target over a duration, on real time.</summary>

@@ -21,18 +21,16 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 	}
 
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 		private readonly Task<string> request;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			request = client.GetStringAsync(url);
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return request.IsCompleted; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : string.Empty; } }
 		public string error
@@ -45,6 +43,5 @@ namespace UnityEngine
 			}
 		}
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public void Dispose() { }
 	}
 }

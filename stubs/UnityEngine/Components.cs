@@ -43,14 +43,13 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = string.Empty;
-		public float characterSize = 1f;
 		public Color color = Color.white;
 
 		/// <summary>A tenth of a unit a character, per line; its bounds grow with its text.</summary>
 		internal Vector3 Size()
 		{
 			string[] lines = (text ?? string.Empty).Split('\n');
-			return new Vector3(lines.Max(l => l.Length) * 0.1f * characterSize, lines.Length * 0.15f * characterSize, 0);
+			return new Vector3(lines.Max(l => l.Length) * 0.1f, lines.Length * 0.15f, 0);
 		}
 	}
 
