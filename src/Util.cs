@@ -21,6 +21,17 @@ public class Util
 	private const string MANUAL_INDEX = "index.html";
 	private const string MANUAL_MAINTENANCE = "6ManutencaoPeriodicaAjuste.html#";
 
+	// The page of each UrlType, in its order: the index, then an anchor per item on the periodic
+	// maintenance page.
+	private static readonly string[] MANUAL_PAGES =
+	{
+		MANUAL_INDEX,
+		MANUAL_MAINTENANCE + "freios",
+		MANUAL_MAINTENANCE + "oleo",
+		MANUAL_MAINTENANCE + "pneus",
+		MANUAL_MAINTENANCE + "corrente"
+	};
+
 	public enum UrlType
 	{
 		Index,
@@ -38,24 +49,7 @@ public class Util
 
 	public static void SetManualUrl(UrlType type)
 	{
-		switch (type)
-		{
-			case UrlType.Index:
-				manual_URL = MANUAL_FOLDER + MANUAL_INDEX;
-				break;
-			case UrlType.Brake:
-				manual_URL = MANUAL_FOLDER + MANUAL_MAINTENANCE + "freios";
-				break;
-			case UrlType.Oil:
-				manual_URL = MANUAL_FOLDER + MANUAL_MAINTENANCE + "oleo";
-				break;
-			case UrlType.Tires:
-				manual_URL = MANUAL_FOLDER + MANUAL_MAINTENANCE + "pneus";
-				break;
-			case UrlType.ChainLub:
-				manual_URL = MANUAL_FOLDER + MANUAL_MAINTENANCE + "corrente";
-				break;
-		}
+		manual_URL = MANUAL_FOLDER + MANUAL_PAGES[(int)type];
 	}
 
 	public static void ShowVideo()

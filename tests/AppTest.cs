@@ -41,7 +41,7 @@ public abstract class AppTest
 
 	protected static string[] Played()
 	{
-		return ManagerAudio.Instance.GetComponents().SelectMany(s => s.played).ToArray();
+		return ManagerAudio.Instance.Sources().SelectMany(s => s.played).ToArray();
 	}
 
 	protected static string DaysAgo(int days)
@@ -52,7 +52,7 @@ public abstract class AppTest
 
 static class Extensions
 {
-	public static AudioSource[] GetComponents(this ManagerAudio audio)
+	public static AudioSource[] Sources(this ManagerAudio audio)
 	{
 		return UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.gameObject == audio.gameObject).ToArray();
 	}

@@ -133,7 +133,7 @@ public class GameTests : GameTest
 		Host.Frame();
 		Assert.Equal(2, GameManager.gameState);
 		Assert.True(GameObject.Find("Panel-Pause") != null);
-		AudioSource motor = ManagerAudio.Instance.GetComponents().Single(s => s.loop && s.clip.name == "BikeMotorLoop");
+		AudioSource motor = ManagerAudio.Instance.Sources().Single(s => s.loop && s.clip.name == "BikeMotorLoop");
 		Assert.True(motor.isPaused);
 		float x = GameObject.Find("Personagem").transform.position.x;
 		Seconds(1f);

@@ -122,7 +122,7 @@ public class MenuTests : AppTest
 		Assert.Equal(new[] { "HitCone", "HitStone", "HitHole" }, Played().Where(n => n != "MusicGame"));
 
 		ManagerAudio.Instance.PlaySound(ManagerAudio.SoundEffectType.BikeMotorLoop);
-		AudioSource motor = ManagerAudio.Instance.GetComponents().Single(s => s.clip != null && s.clip.name == "BikeMotorLoop");
+		AudioSource motor = ManagerAudio.Instance.Sources().Single(s => s.clip != null && s.clip.name == "BikeMotorLoop");
 		Assert.True(motor.loop && motor.isPlaying);
 		ManagerAudio.Instance.PauseResumeMotorSound(true);
 		Assert.True(motor.isPaused);

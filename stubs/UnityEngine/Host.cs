@@ -266,7 +266,7 @@ namespace UnityEngine
 			go.isActive = source.gameObject.isActive;
 			map[source.gameObject] = go;
 			map[source] = go.transform;
-			if (parent != null) { go.transform.parent = parent; Reparented(go); }
+			if (parent != null) go.transform.parent = parent;
 			go.transform.localPosition = source.localPosition;
 			go.transform.localScale = source.localScale;
 			foreach (Component c in source.gameObject.components.Where(c => !(c is Transform)))
