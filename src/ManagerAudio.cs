@@ -61,11 +61,11 @@ public class ManagerAudio : MonoBehaviour
 		ApplyMute(GetMute());
 	}
 
+	/// <summary>
+	/// A muted source plays silently, so the motor loop is heard once sound is back on.
+	/// </summary>
 	public void PlaySound(SoundEffectType type)
 	{
-		if (GetMute())
-			return;
-
 		AudioClip clip = soundEffects[(int)type];
 
 		// The motor loops on its own source, so it can be paused while other effects go on.
