@@ -61,7 +61,11 @@ namespace UnityEngine
 			buildingScene = true;
 			try { build(); }
 			finally { if (outer) buildingScene = false; }
-			if (!outer) return;
+			if (outer) WakeHeldBack();
+		}
+
+		private static void WakeHeldBack()
+		{
 			List<MonoBehaviour> wake = deferredWake.ToList();
 			deferredWake.Clear();
 			foreach (MonoBehaviour mb in wake) Wake(mb);
@@ -253,9 +257,7 @@ namespace UnityEngine
 			if (outer)
 			{
 				buildingScene = false;
-				List<MonoBehaviour> wake = deferredWake.ToList();
-				deferredWake.Clear();
-				foreach (MonoBehaviour mb in wake) Wake(mb);
+				WakeHeldBack();
 			}
 			return original is GameObject ? copy : (Object)map[original];
 		}
