@@ -85,8 +85,8 @@ public class ManagerInput : MonoBehaviour {
 	private bool backToMainMenu = true;
 
 	void Awake () {
-		// The latest instance always replaces the static reference; a second copy in a loaded
-		// scene would become the one used.
+		// The first instance is kept; a copy in a scene loaded again removes itself.
+		if (Instance != null && Instance != this) { Destroy(this); return; }
 		Instance = this;
 		// The handler outlives scene changes so Update keeps routing input and the back key in
 		// every scene.

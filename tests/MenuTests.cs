@@ -45,6 +45,21 @@ public class MenuTests : AppTest
 	}
 
 	[Fact]
+	public void ASceneHoldingAnotherInputManagerHandlesATouchOnce()
+	{
+		Host.AddScene("MainMenu", () =>
+		{
+			FirstScene.BuildMainMenu();
+			new GameObject("ManagerInput").AddComponent<ManagerInput>();
+		});
+		Host.LoadScene("MainMenu");
+		Host.Frame();
+		Host.Tap(FirstScene.ScreenPoint("ButtonGame"));
+
+		Assert.Equal(new[] { ManagerScene.SceneType.Level }, ManagerScene.Instance.scenesHistoric);
+	}
+
+	[Fact]
 	public void DraggingOffAButtonBeforeReleaseGivesNoClick()
 	{
 		Vector2 game = FirstScene.ScreenPoint("ButtonGame");
