@@ -375,9 +375,9 @@ public class GameManager : MonoBehaviour {
 				Transform menuBtn = GameObject.Find("sp_Menu").transform ;
 				menuBtn.localPosition = new Vector3(-119.7f,menuBtn.localPosition.y,menuBtn.localPosition.z);
 			}
-			itensSprite.color = Color.red;
+			if(itensSprite) itensSprite.color = Color.red;
 			statsItens.color = Color.red;
-			itensTextTitle.color = Color.red;
+			if(itensTextTitle) itensTextTitle.color = Color.red;
 
 			if(GameObject.Find("sp_Restart")){
 				GameObject.Find("sp_Restart").transform.localScale = new Vector3(1.3f,1.3f,1.3f);

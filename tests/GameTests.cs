@@ -126,6 +126,25 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
+	public void AScoreScreenWithoutTheItemSpriteAndTitleStillEndsTheLevel()
+	{
+		GameManager.itensSprite = null;
+		GameManager.itensTextTitle = null;
+		Host.AddScene("Game", () =>
+		{
+			Scenes.Game();
+			Transform final = Object.FindObjectOfType<GameManager>().GameUI.transform.FindChild("Panel-Final");
+			Object.Destroy(final.FindChild("Stats2").gameObject);
+			Object.Destroy(final.FindChild("stats_itens-titulo").gameObject);
+		});
+		StartLevel(2);
+		FinishLevel(3);
+
+		Assert.Equal(2, GameManager.gameState);
+		Assert.Equal(Color.red, Find<UILabel>("stats_itens").color);
+	}
+
+	[Fact]
 	public void PauseAndResumeWithTheCountdown()
 	{
 		StartLevel(1);

@@ -58,7 +58,7 @@ public static class Scenes
 
 	static UILabel Label(string name, GameObject parent) { return Add<UILabel>(name, parent); }
 
-	static void Game()
+	public static void Game()
 	{
 		GameObject level = Go("Level");
 		level.AddComponent<LevelManager>();
