@@ -103,9 +103,9 @@ public class ConfigFuelConsumption : MonoBehaviour
 		float gasResult = 0;
 	
 		// Validação de Erros
-		if (float.TryParse(textPriceAlcohol.text.Replace(',', '.'), out alcoholResult))
+		if (float.TryParse(textPriceAlcohol.text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out alcoholResult))
 		{
-			if(float.TryParse(textPriceGas.text.Replace(',', '.'), out gasResult))
+			if(float.TryParse(textPriceGas.text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out gasResult))
 			{
 				if(alcoholResult != 0)
 				{
@@ -193,9 +193,9 @@ public class ConfigFuelConsumption : MonoBehaviour
 			{
 				if(textLiters.text.Replace(',', '.') != string.Empty)
 				{
-					if(float.TryParse(textPedometerActual.text.Replace(',', '.'), out actualPedometer))
+					if(float.TryParse(textPedometerActual.text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out actualPedometer))
 					{
-						if(float.TryParse(textLiters.text.Replace(',', '.'), out literTotal))
+						if(float.TryParse(textLiters.text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out literTotal))
 						{
 							if(literTotal > 0)
 							{
@@ -216,7 +216,7 @@ public class ConfigFuelConsumption : MonoBehaviour
 
 										// Kms are stored as strings and parsed back; the previous
 										// entry is the latest one before this insert.
-										float deltaPedometer = actualPedometer - float.Parse(past.kms);
+										float deltaPedometer = actualPedometer - float.Parse(past.kms, CultureInfo.InvariantCulture);
 										Debug.Log("deltaPedometer: " + deltaPedometer);
 
 										// Litres burned = fuel left after last refuel minus fuel
@@ -243,14 +243,13 @@ public class ConfigFuelConsumption : MonoBehaviour
 										fuelType = isAlcoholBetter ? "ETANOL" : "GASOLINA";
 										// The new entry's own km/L stays blank until the next
 										// refuel gives it a following reading.
-										Util.InsertNewFuelConsumption(dateTime, fuelType, TEXT_BLANK, actualPedometer.ToString(), literTotal.ToString(), GetTank().ToString());
+										Util.InsertNewFuelConsumption(dateTime, fuelType, TEXT_BLANK, actualPedometer.ToString(CultureInfo.InvariantCulture), literTotal.ToString(CultureInfo.InvariantCulture), GetTank().ToString());
 
 
 										// Reordernando o Histórico
 										List<HistoricEntry> list = Util.GetHistoricFromPlayerPrefs(); 
-										// Newest first, ties broken by km; kms compare as strings
-										// here, not as numbers.
-										list = list.OrderByDescending(he => he.date).ThenByDescending(km => km.kms).ToList();
+										// Newest first, ties broken by km, the highest first.
+										list = list.OrderByDescending(he => he.date).ThenByDescending(km => float.Parse(km.kms, CultureInfo.InvariantCulture)).ToList();
 										Util.SetHistoricToPlayerPrefs(list);
 
 										// Recalculating after the reorder keeps every km/L
@@ -270,13 +269,13 @@ public class ConfigFuelConsumption : MonoBehaviour
 										fuelType = isAlcoholBetter ? "ETANOL" : "GASOLINA";
 										histEntry.date = dateTime;
 										histEntry.fuelType = fuelType;
-										histEntry.kms = actualPedometer.ToString();
-										histEntry.liters = literTotal.ToString();
+										histEntry.kms = actualPedometer.ToString(CultureInfo.InvariantCulture);
+										histEntry.liters = literTotal.ToString(CultureInfo.InvariantCulture);
 										histEntry.tank = GetTank().ToString();
 										list[historicIndex] = histEntry;
 
 										// Reordernando o Histórico
-										list = list.OrderByDescending(he => he.date).ThenByDescending(km => km.kms).ToList();
+										list = list.OrderByDescending(he => he.date).ThenByDescending(km => float.Parse(km.kms, CultureInfo.InvariantCulture)).ToList();
 										Util.SetHistoricToPlayerPrefs(list);
 										this.RecalculateAllHistoric();
 
@@ -291,13 +290,13 @@ public class ConfigFuelConsumption : MonoBehaviour
 								else
 								{
 									fuelType = isAlcoholBetter ? "ETANOL" : "GASOLINA";
-									Util.InsertNewFuelConsumption(dateTime, fuelType, TEXT_BLANK, actualPedometer.ToString(), literTotal.ToString(), GetTank().ToString());
+									Util.InsertNewFuelConsumption(dateTime, fuelType, TEXT_BLANK, actualPedometer.ToString(CultureInfo.InvariantCulture), literTotal.ToString(CultureInfo.InvariantCulture), GetTank().ToString());
 									ShowScreen(ConfigFuelConsumption.ScreenConsumptionType.Historic);
 								}
 
-								// Runs for both new and edited entries, so an edit of an old entry
-								// also moves the stored last pedometer.
-								ManagerStorage.Instance.SetLastPedometer(actualPedometer);
+								// Runs for both new and edited entries; the stored last pedometer is
+								// the newest entry's, so an edit of an old entry leaves it.
+								ManagerStorage.Instance.SetLastPedometer(float.Parse(Util.GetLastHistoricConsumption().kms, CultureInfo.InvariantCulture));
 								ManagerStorage.Instance.SetLastPedometerDate(Util.ReturnDateNow());
 
 								Util.TryMakePush();
@@ -535,22 +534,22 @@ public class ConfigFuelConsumption : MonoBehaviour
 				HistoricEntry histEntryPast = list[i+1];
 				string consumption = string.Empty;
 
-				float deltaPedometer = float.Parse(histEntryLast.kms) - float.Parse(histEntryPast.kms);
-				Debug.Log("pedometerActual: " + float.Parse(histEntryLast.kms));
-				Debug.Log("pedometerLast: " + float.Parse(histEntryPast.kms));
+				float deltaPedometer = float.Parse(histEntryLast.kms, CultureInfo.InvariantCulture) - float.Parse(histEntryPast.kms, CultureInfo.InvariantCulture);
+				Debug.Log("pedometerActual: " + float.Parse(histEntryLast.kms, CultureInfo.InvariantCulture));
+				Debug.Log("pedometerLast: " + float.Parse(histEntryPast.kms, CultureInfo.InvariantCulture));
 				Debug.Log("deltaPedometer: " + deltaPedometer);
 
 				// Same litres-burned formula as a new refuel, using the stored tank levels of both
 				// entries.
-				float deltaLiter = (GetTankInLiters(int.Parse(histEntryPast.tank)) - (GetTankInLiters(int.Parse(histEntryLast.tank)) - float.Parse(histEntryLast.liters)));
+				float deltaLiter = (GetTankInLiters(int.Parse(histEntryPast.tank)) - (GetTankInLiters(int.Parse(histEntryLast.tank)) - float.Parse(histEntryLast.liters, CultureInfo.InvariantCulture)));
 				Debug.Log("TankPast: " + GetTankInLiters(int.Parse(histEntryPast.tank)).ToString());
 				Debug.Log("TankActual: " + GetTankInLiters(int.Parse(histEntryLast.tank)));
-				Debug.Log("literTotal: " + float.Parse(histEntryLast.liters));
+				Debug.Log("literTotal: " + float.Parse(histEntryLast.liters, CultureInfo.InvariantCulture));
 				Debug.Log("deltaLiter: " + deltaLiter);
 
 				float resultOfConsumption = deltaPedometer / deltaLiter;
 
-				histEntryPast.kmPerLitter = resultOfConsumption.ToString();
+				histEntryPast.kmPerLitter = resultOfConsumption.ToString(CultureInfo.InvariantCulture);
 				Debug.Log("Consumption: " + histEntryPast.kmPerLitter);
 				list[i+1] = histEntryPast;
 			}

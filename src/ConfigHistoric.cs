@@ -197,21 +197,20 @@ public class ConfigHistoric : MonoBehaviour
                             DisableAllGameObj();
 
                             List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
-                            // The index comes from the sorted display list but is used on the
-                            // unsorted stored list, so both must share the same order for the
-                            // right entry to be edited.
-                            HistoricEntry objChoosed = arrayBeforeGame[i2];
+                            // The row's place in the sorted display list may differ from its place
+                            // in the stored list, so the stored entry is looked up by its values.
+                            int index = arrayBeforeGame.FindIndex(he => he.date == x.date && he.fuelType == x.fuelType && he.kms == x.kms && he.liters == x.liters && he.tank == x.tank);
+                            HistoricEntry objChoosed = arrayBeforeGame[index];
 
-                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, i2);
+                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, index);
                         }
 
                         GUILayout.EndHorizontal();
                     }
                     else
                     {
-                        // float.Parse uses the current culture, so the stored text must match its
-                        // decimal separator or this throws inside OnGUI.
-                        float base12 = float.Parse(x.kmPerLitter);
+                        // The stored text has a dot for decimals, whatever the device's culture.
+                        float base12 = float.Parse(x.kmPerLitter, CultureInfo.InvariantCulture);
 
                         GUILayout.Space(widthYSpace);
 
@@ -234,9 +233,10 @@ public class ConfigHistoric : MonoBehaviour
                             DisableAllGameObj();
 
                             List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
-                            HistoricEntry objChoosed = arrayBeforeGame[i2];
+                            int index = arrayBeforeGame.FindIndex(he => he.date == x.date && he.fuelType == x.fuelType && he.kms == x.kms && he.liters == x.liters && he.tank == x.tank);
+                            HistoricEntry objChoosed = arrayBeforeGame[index];
 
-                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, i2);
+                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, index);
                         }
 
                         GUILayout.EndHorizontal();
@@ -296,9 +296,8 @@ public class ConfigHistoric : MonoBehaviour
             consumptionHistoric.Add(arrayBeforeGame[i]);
         }
 
-        // Newest first; entries with the same date are ordered by the kms string, which compares
-        // text, not numbers.
-        consumptionHistoric = consumptionHistoric.OrderByDescending(he => he.date).ThenByDescending(km => km.kms).ToList();
+        // Newest first; entries with the same date are ordered by km, the highest first.
+        consumptionHistoric = consumptionHistoric.OrderByDescending(he => he.date).ThenByDescending(km => float.Parse(km.kms, CultureInfo.InvariantCulture)).ToList();
     }
 
     public void DisableAllGameObj()

@@ -134,7 +134,7 @@ public class Util
 		if (list.Count == 0)
 			return;
 
-		list[0].kmPerLitter = kmPerLitter.ToString();
+		list[0].kmPerLitter = kmPerLitter.ToString(CultureInfo.InvariantCulture);
 		SetHistoricToPlayerPrefs(list);
 	}
 

@@ -91,6 +91,36 @@ public class FuelTests : AppTest
 	}
 
 	[Fact]
+	public void AnEditOpensTheRowTappedWhenTheStoredHistoryIsOldestFirst()
+	{
+		Util.InsertNewFuelConsumption(System.DateTime.Today, "GASOLINA", ConfigFuelConsumption.TEXT_BLANK, "1300", "8", "6");
+		Util.InsertNewFuelConsumption(System.DateTime.Today.AddDays(-7), "ETANOL", "50", "1000", "10", "5");
+		Press(ManagerInput.ButtonType.FuelConsumption_Back);
+		Host.PressGuiButton(0);
+		Host.Frame();
+		Assert.Equal("1300", fuel.textPedometerActual.text);
+
+		fuel.textPedometerActual.text = "1350";
+		Press(ManagerInput.ButtonType.FuelConsumption_Calculate2);
+		Assert.Equal(new[] { "1350", "1000" }, Util.GetHistoricFromPlayerPrefs().Select(h => h.kms));
+	}
+
+	[Fact]
+	public void OnACommaDecimalDeviceTheNumbersKeepTheirValue()
+	{
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+		Press(ManagerInput.ButtonType.FuelConsumption_Skip);
+		Refuel("1000,5", "10", 5);
+		Press(ManagerInput.ButtonType.FuelConsumption_RegisterRefuel);
+		Refuel("1300", "8", 6);
+		Assert.Equal("49,9 KM/L", fuel.textConsumptionActual.GetComponent<TextMesh>().text);
+
+		Press(ManagerInput.ButtonType.FuelConsumption_ResultOk);
+		string day = System.DateTime.Today.ToString("dd/MM");
+		Assert.Equal(new[] { day, "ETANOL", "1300", ConfigFuelConsumption.TEXT_BLANK_SUB, day, "ETANOL", "1000,5", "49,9" }, GUI.labels);
+	}
+
+	[Fact]
 	public void ARefuelWithAnEmptyOrWrongFieldIsRefused()
 	{
 		Press(ManagerInput.ButtonType.FuelConsumption_Skip);
