@@ -197,9 +197,7 @@ public class ConfigHistoric : MonoBehaviour
                             DisableAllGameObj();
 
                             List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
-                            // The row's place in the sorted display list may differ from its place
-                            // in the stored list, so the stored entry is looked up by its values.
-                            int index = arrayBeforeGame.FindIndex(he => he.date == x.date && he.fuelType == x.fuelType && he.kms == x.kms && he.liters == x.liters && he.tank == x.tank);
+                            int index = StoredIndex(arrayBeforeGame, x);
                             HistoricEntry objChoosed = arrayBeforeGame[index];
 
                             FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, index);
@@ -233,7 +231,7 @@ public class ConfigHistoric : MonoBehaviour
                             DisableAllGameObj();
 
                             List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
-                            int index = arrayBeforeGame.FindIndex(he => he.date == x.date && he.fuelType == x.fuelType && he.kms == x.kms && he.liters == x.liters && he.tank == x.tank);
+                            int index = StoredIndex(arrayBeforeGame, x);
                             HistoricEntry objChoosed = arrayBeforeGame[index];
 
                             FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, index);
@@ -283,6 +281,13 @@ public class ConfigHistoric : MonoBehaviour
 
         // The input happen outside the rect of the scrollview.
         return false;
+    }
+
+    // A row's place in the sorted display list may differ from its place in the stored list, so
+    // the stored entry is looked up by its values.
+    private static int StoredIndex(List<HistoricEntry> stored, HistoricEntry row)
+    {
+        return stored.FindIndex(he => he.date == row.date && he.fuelType == row.fuelType && he.kms == row.kms && he.liters == row.liters && he.tank == row.tank);
     }
 
     public void UpdateConsumptionHistoric()
