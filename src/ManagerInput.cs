@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ManagerInput : MonoBehaviour {
 
@@ -75,8 +74,6 @@ public class ManagerInput : MonoBehaviour {
 	};
 
 	private Transform target, targetClick;
-
-	private static Dictionary<string, int> gg;
 
 	/////////////////////////////////////////////////////////////
 	// Unity Events
