@@ -158,8 +158,7 @@ public class ConfigFuelConsumption : MonoBehaviour
 		ShowScreen(ConfigFuelConsumption.ScreenConsumptionType.RegisterRefuel);
 
 		// Sets date to TODAY's date
-		string date = Util.ReturnDateNow();
-		textDate.text = date;
+		textDate.text = Util.ReturnDateNow();
 
 		if(isAlcoholBetter)
 		{
@@ -184,7 +183,6 @@ public class ConfigFuelConsumption : MonoBehaviour
 		float literTotal = 0;
 		DateTime dateTime;
 
-		string textToValidate = textDate.text;
 		if(DateTime.TryParseExact(textDate.text, Util.FORMAT_DATE, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime))
 		{
 			// Empty checks come before parsing so blank fields get the "empty" message rather than
@@ -212,19 +210,17 @@ public class ConfigFuelConsumption : MonoBehaviour
 										this.screenResultRefuel.SetActive(true);
 										this.actualScreen = ScreenConsumptionType.ResultConsumption;
 
-										HistoricEntry past = lastHist;
-
 										// Kms are stored as strings and parsed back; the previous
 										// entry is the latest one before this insert.
-										float deltaPedometer = actualPedometer - float.Parse(past.kms, CultureInfo.InvariantCulture);
+										float deltaPedometer = actualPedometer - float.Parse(lastHist.kms, CultureInfo.InvariantCulture);
 										Debug.Log("deltaPedometer: " + deltaPedometer);
 
 										// Litres burned = fuel left after last refuel minus fuel
 										// in the tank before this one (tank now minus litres
 										// added). E.g. past 4 segments (8 L), now 6 segments (12
 										// L) after adding 10 L: 8 - (12 - 10) = 6 L.
-										float newLiterValue = (GetTankInLiters(int.Parse(past.tank)) - (GetTankInLiters(-1) - literTotal));
-										Debug.Log("TankPast: " + GetTankInLiters(int.Parse(past.tank)).ToString());
+										float newLiterValue = (GetTankInLiters(int.Parse(lastHist.tank)) - (GetTankInLiters(-1) - literTotal));
+										Debug.Log("TankPast: " + GetTankInLiters(int.Parse(lastHist.tank)).ToString());
 										Debug.Log("TankActual: " + GetTankInLiters(-1).ToString());
 										Debug.Log("literTotal: " + literTotal);
 										// A zero litres-burned value gives an infinite or NaN
@@ -235,8 +231,8 @@ public class ConfigFuelConsumption : MonoBehaviour
 										Util.SetLastHistoricConsumptionKmL(resultOfConsumption);
 
 										string description = TEXT_DESCRIPTION;
-										description = description.Replace("XXXXX", past.fuelType);
-										description = description.Replace("YYYYY", past.date.ToString("dd/MM/yyyy"));
+										description = description.Replace("XXXXX", lastHist.fuelType);
+										description = description.Replace("YYYYY", lastHist.date.ToString(Util.FORMAT_DATE));
 										this.textDescription.UpdateText(description);
 
 
@@ -501,15 +497,14 @@ public class ConfigFuelConsumption : MonoBehaviour
 		this.isAlcoholBetter = true;
 	}
 
-	public void EditHistoric(HistoricEntry data, int index)
+	public void EditHistoric(HistoricEntry histEntry, int index)
 	{
 		Debug.Log("ENTER ON EDIT MODE!!");
 		this.isEditMode = true;
 		this.historicIndex = index;
 		this.screenRegisterRefuel.SetActive(true);
 
-		HistoricEntry histEntry = data;
-		textDate.text = histEntry.date.ToString("dd/MM/yyyy");
+		textDate.text = histEntry.date.ToString(Util.FORMAT_DATE);
 		textPedometerActual.text = histEntry.kms.Replace('.', ',');
 		if(histEntry.fuelType == "ETANOL")
 			SetAlcoholOrGas(true);
