@@ -176,7 +176,7 @@ public class ConfigHistoric : MonoBehaviour
 
                     // Rows whose km-per-litre is the "BLANK" marker have no result yet, so a
                     // notice stands in for the number.
-                    if (x.kmPerLitter == "BLANK")
+                    if (x.kmPerLitter == ConfigFuelConsumption.TEXT_BLANK)
                     {
                         GUILayout.Space(widthYSpace);
 
@@ -190,17 +190,16 @@ public class ConfigHistoric : MonoBehaviour
                         // formatting of the km/L column.
                         GUILayout.Label(x.kms.Replace('.', ','), styleFont, GUILayout.Width(widthXKm));
 
-                        GUILayout.Label("RESULTADO NO PRÓXIMO ABASTECIMENTO", styleFontBlank, GUILayout.Width(widthXTextBlank));
+                        GUILayout.Label(ConfigFuelConsumption.TEXT_BLANK_SUB, styleFontBlank, GUILayout.Width(widthXTextBlank));
 
                         if (GUILayout.Button(spriteButtonClose.texture, styleButtonClose, GUILayout.MaxWidth(spriteButtonCloseSize), GUILayout.MaxHeight(spriteButtonCloseSize)))
                         {
                             DisableAllGameObj();
 
-                            List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
-                            int index = StoredIndex(arrayBeforeGame, x);
-                            HistoricEntry objChoosed = arrayBeforeGame[index];
+                            List<HistoricEntry> storedHistoric = Util.GetHistoricFromPlayerPrefs();
+                            int index = StoredIndex(storedHistoric, x);
 
-                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, index);
+                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(storedHistoric[index], index);
                         }
 
                         GUILayout.EndHorizontal();
@@ -208,7 +207,7 @@ public class ConfigHistoric : MonoBehaviour
                     else
                     {
                         // The stored text has a dot for decimals, whatever the device's culture.
-                        float base12 = float.Parse(x.kmPerLitter, CultureInfo.InvariantCulture);
+                        float kmPerLiter = float.Parse(x.kmPerLitter, CultureInfo.InvariantCulture);
 
                         GUILayout.Space(widthYSpace);
 
@@ -224,17 +223,16 @@ public class ConfigHistoric : MonoBehaviour
 
                         // "n1" with pt-BR gives one decimal and a comma, e.g. 12.345 becomes
                         // "12,3".
-                        GUILayout.Label(base12.ToString("n1", culture), styleFont, GUILayout.Width(widthXKmL));
+                        GUILayout.Label(kmPerLiter.ToString("n1", culture), styleFont, GUILayout.Width(widthXKmL));
 
                         if (GUILayout.Button(spriteButtonClose.texture, styleButtonClose, GUILayout.MaxWidth(spriteButtonCloseSize), GUILayout.MaxHeight(spriteButtonCloseSize)))
                         {
                             DisableAllGameObj();
 
-                            List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
-                            int index = StoredIndex(arrayBeforeGame, x);
-                            HistoricEntry objChoosed = arrayBeforeGame[index];
+                            List<HistoricEntry> storedHistoric = Util.GetHistoricFromPlayerPrefs();
+                            int index = StoredIndex(storedHistoric, x);
 
-                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(objChoosed, index);
+                            FindObjectOfType<ConfigFuelConsumption>().EditHistoric(storedHistoric[index], index);
                         }
 
                         GUILayout.EndHorizontal();
@@ -294,11 +292,11 @@ public class ConfigHistoric : MonoBehaviour
     { 
         consumptionHistoric = new List<HistoricEntry>();
 
-        List<HistoricEntry> arrayBeforeGame = Util.GetHistoricFromPlayerPrefs();
+        List<HistoricEntry> storedHistoric = Util.GetHistoricFromPlayerPrefs();
 
-        for (int i = 0; i < arrayBeforeGame.Count; i++)
+        for (int i = 0; i < storedHistoric.Count; i++)
         {
-            consumptionHistoric.Add(arrayBeforeGame[i]);
+            consumptionHistoric.Add(storedHistoric[i]);
         }
 
         // Newest first; entries with the same date are ordered by km, the highest first.
