@@ -57,8 +57,6 @@ public class GameManager : MonoBehaviour {
 
 	public static Transform capaceteHUD;
 
-	float capaceteStartX;
-
 	public static GameObject pausePanel;
 
 	public static GameObject finalPanel;
@@ -185,9 +183,7 @@ public class GameManager : MonoBehaviour {
 		timer = 100;
 
 		// The start positions of the helmet and the rider anchor the progress bar mapping.
-		capaceteStartX = capaceteHUD.localPosition.x;
-
-		posInitialXHelmet = capaceteStartX;
+		posInitialXHelmet = capaceteHUD.localPosition.x;
 		posInitialXPlayer = personagem.position.x;
 
 
@@ -336,9 +332,9 @@ public class GameManager : MonoBehaviour {
 			GameObject.Find("TextoFinal").GetComponent<UILabel> ().enabled = true;
 			GameObject.Find("TextoFinal2").GetComponent<UILabel> ().enabled = true;
 			int proximo = level + 1;
-			PlayerPrefs.SetInt("level"+(proximo.ToString())+"livre",1);
+			PlayerPrefs.SetInt("level"+proximo+"livre",1);
 
-			if(level!=5){
+			if(level!=Util.AMOUNT_LEVELS){
 
 				GameObject.Find("TextoFinal2").GetComponent<UILabel> ().text = "VOCÊ PEGOU O NÚMERO DE ITENS NECESSÁRIO";
 				GameObject.Find("TextoFinal").GetComponent<UILabel> ().enabled = true;

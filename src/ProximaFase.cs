@@ -5,7 +5,7 @@ public class ProximaFase : MonoBehaviour {
 	void Awake(){
 		
 		// No level follows level 5, so the next-level button is removed there.
-		if(GameManager.level >= 5 ){
+		if(GameManager.level >= Util.AMOUNT_LEVELS ){
 			Destroy(transform.parent.gameObject);
 		}
 		
