@@ -17,11 +17,11 @@ public class ConfigBikeManual : MonoBehaviour
 		// Calculate scale and letterbox
 		int originalTargetWidth = 2048;
 		int originalTargetHeight = 1536;
-		float appScale = (float)Screen.height / (float)originalTargetHeight;
+		float appScale = (float)Screen.height / originalTargetHeight;
 		float scaledWidth = originalTargetWidth * appScale;
 		// Horizontal bars when the screen is wider than 4:3 at this height; e.g. 2560x1536 gives
 		// appScale 1 and letterboxLeft (2560-2048)/2 = 256.
-		float letterboxLeft = (float)((float)(Screen.width - scaledWidth) / 2f);
+		float letterboxLeft = (Screen.width - scaledWidth) / 2f;
 		
 		Debug.Log("AppScale: " + appScale);
 		Debug.Log("ScaledWidth: " + scaledWidth);

@@ -56,8 +56,8 @@ public class PlayerController : MonoBehaviour
 
 		Debug.Log("DPI: " + Screen.dpi);
 
-		float altura = (float)Screen.height / Screen.dpi;
-		sensibilidade = 0.3f * (float)Screen.height / altura;
+		float altura = Screen.height / Screen.dpi;
+		sensibilidade = 0.3f * Screen.height / altura;
 		Debug.Log("Sensibilidade: " + sensibilidade);
 
 	}
