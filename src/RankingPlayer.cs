@@ -10,10 +10,10 @@ public class RankingPlayer
 	public string name;
 	public int points;
 	
-	public RankingPlayer(long pos, string nam, int point)
+	public RankingPlayer(long position, string name, int points)
 	{
-		position = pos;
-		name = nam;
-		points = point;
+		this.position = position;
+		this.name = name;
+		this.points = points;
 	}
 }
