@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class ConfigRevision : MonoBehaviour
 {
@@ -47,7 +48,7 @@ public class ConfigRevision : MonoBehaviour
 			textLog.text = ConfigFuelConsumption.TEXT_PEDOMETER_ACTUAL_EMPTY;
 			textLog.gameObject.SetActive(true);
 		}
-		else if (!float.TryParse(text, out actualPedometer))
+		else if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out actualPedometer))
 		{
 			textLog.text = ConfigFuelConsumption.TEXT_PEDOMETER;
 			textLog.gameObject.SetActive(true);

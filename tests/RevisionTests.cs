@@ -47,6 +47,16 @@ public class RevisionTests : AppTest
 	}
 
 	[Fact]
+	public void OnACommaDecimalDeviceTheKmKeepsItsValue()
+	{
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+		ConfigRevision revision = OpenRevision();
+		revision.textPedometer.text = "12500,5";
+		Press(ManagerInput.ButtonType.Revision_Ok);
+		Assert.Equal(12500.5f, ManagerStorage.Instance.GetLastPedometer());
+	}
+
+	[Fact]
 	public void AnOldKmIsAskedAgainAndADueItemShowsOnBothScreensUntilMarked()
 	{
 		StoreKm(ConfigMainMenu.DAYS_TO_UPDATE_KM + 1);
