@@ -245,7 +245,7 @@ public class ConfigFuelConsumption : MonoBehaviour
 										// Reordernando o Histórico
 										List<HistoricEntry> list = Util.GetHistoricFromPlayerPrefs(); 
 										// Newest first, ties broken by km, the highest first.
-										list = list.OrderByDescending(he => he.date).ThenByDescending(km => float.Parse(km.kms, CultureInfo.InvariantCulture)).ToList();
+										list = Util.NewestFirst(list);
 										Util.SetHistoricToPlayerPrefs(list);
 
 										// Recalculating after the reorder keeps every km/L
@@ -271,7 +271,7 @@ public class ConfigFuelConsumption : MonoBehaviour
 										list[historicIndex] = histEntry;
 
 										// Reordernando o Histórico
-										list = list.OrderByDescending(he => he.date).ThenByDescending(km => float.Parse(km.kms, CultureInfo.InvariantCulture)).ToList();
+										list = Util.NewestFirst(list);
 										Util.SetHistoricToPlayerPrefs(list);
 										this.RecalculateAllHistoric();
 

@@ -300,7 +300,7 @@ public class ConfigHistoric : MonoBehaviour
         }
 
         // Newest first; entries with the same date are ordered by km, the highest first.
-        consumptionHistoric = consumptionHistoric.OrderByDescending(he => he.date).ThenByDescending(km => float.Parse(km.kms, CultureInfo.InvariantCulture)).ToList();
+        consumptionHistoric = Util.NewestFirst(consumptionHistoric);
     }
 
     public void DisableAllGameObj()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 
 public class Util
@@ -120,6 +121,14 @@ public class Util
 		}
 
 		PlayerPrefs.SetString(KEY_HISTORIC, string.Join(SEPARATOR_ENTRY.ToString(), entries));
+	}
+
+	/// <summary>
+	/// The log's order: newest first, and entries of the same date by km, the highest first.
+	/// </summary>
+	public static List<HistoricEntry> NewestFirst(List<HistoricEntry> list)
+	{
+		return list.OrderByDescending(he => he.date).ThenByDescending(he => float.Parse(he.kms, CultureInfo.InvariantCulture)).ToList();
 	}
 
 	public static HistoricEntry GetLastHistoricConsumption()
