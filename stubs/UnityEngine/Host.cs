@@ -249,16 +249,13 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<Component> copies = new List<Component>();
-			bool outer = !buildingScene;
-			buildingScene = true;
-			GameObject copy = CloneTree(source.transform, null, map, copies).gameObject;
-			copy.name = source.name + "(Clone)";
-			foreach (Component c in copies) Remap(c, map);
-			if (outer)
+			GameObject copy = null;
+			BuildScene(() =>
 			{
-				buildingScene = false;
-				WakeHeldBack();
-			}
+				copy = CloneTree(source.transform, null, map, copies).gameObject;
+				copy.name = source.name + "(Clone)";
+				foreach (Component c in copies) Remap(c, map);
+			});
 			return original is GameObject ? copy : (Object)map[original];
 		}
 
@@ -275,11 +272,16 @@ namespace UnityEngine
 			{
 				Component copy = (Component)c.ShallowCopy();
 				copy.gameObject = go;
-				if (copy is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
 				map[c] = copy;
 				copies.Add(copy);
 				go.components.Add(copy);
-				if (copy is MonoBehaviour m) { behaviours.Add(m); if (go.activeInHierarchy) Wake(m); }
+				if (copy is MonoBehaviour mb)
+				{
+					mb.awoken = false;
+					mb.started = false;
+					behaviours.Add(mb);
+					if (go.activeInHierarchy) Wake(mb);
+				}
 			}
 			foreach (Transform child in source.children.ToList()) CloneTree(child, go.transform, map, copies);
 			return go.transform;
